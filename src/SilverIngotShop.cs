@@ -34,7 +34,7 @@ public class SilverIngotShop : MonoBehaviour, PlayerPropertyUpdater
 
 	void Start()
 	{
-        mLblInfo.text = MixedRuleManager.instance.GetContentById(6);
+        SetInfoTip(MixedRuleManager.instance.GetContentById(6));
     }
 
 	void OnDisable()
