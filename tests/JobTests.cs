@@ -107,12 +107,12 @@ public class JobTests
         SilverIngotShop shop = Prefabs.Open<SilverIngotShop>(Prefabs.Shop());
         MonoBehaviour.RunFrames(0.02f);
         List<float> ys = new List<float>();
-        foreach (float seconds in new[] { 5.5f, 4f, 4f })
+        foreach (float seconds in new[] { 5.5f, 4f, 4f, 4f })
         {
             MonoBehaviour.RunFrames(seconds);
             ys.Add(shop.mLblInfo.transform.localPosition.y);
         }
-        Assert.Equal(new float[] { 26, 52, 13 }, ys);
+        Assert.Equal(new float[] { 26, 52, 13, 39 }, ys);
     }
 
     [Fact]
