@@ -27,7 +27,6 @@ public static class Program
         for (int i = 0; i < answers.Length; i++)
         {
             answers[i].QuestionId = 101;
-            answers[i].ParentViewer = question;
             answers[i].IsLast = i == answers.Length - 1;
             answers[i].Response = new Answer { Answer_id = i + 1, Answer_content = "答案" + (i + 1), Answer_icon = 300 + i };
             Show(answers[i].labelDesc.text, "icon " + answers[i].spriteIcon.spriteName, "separator " + answers[i].spriteSplit.gameObject.activeSelf);
