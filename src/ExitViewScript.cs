@@ -140,8 +140,7 @@ public class ExitView3 : SceneViewer
                     labelDesc.text = content;
                     labelAdviserName.text = it.adviserName;
                     Material material = new Material(Shader.Find("Unlit/Transparent Colored"));
-                    Texture2D t2d = Utils.LoadTextureAsResource("guide/" + it.adviserImage) as Texture2D;
-                    material.mainTexture = t2d;
+                    material.mainTexture = Utils.LoadTextureAsResource("guide/" + it.adviserImage) as Texture2D;
                     textureAdviser.material = material;
                 }
             }
@@ -291,8 +290,7 @@ public class ExitViewScript : SceneViewer
 	                labelDesc.text = content;
 	                labelAdviserName.text = it.adviserName;
                     Material material = new Material(Shader.Find("Unlit/Transparent Colored"));
-                    Texture2D t2d = Utils.LoadTextureAsResource("guide/" + it.adviserImage) as Texture2D;
-                    material.mainTexture = t2d;
+                    material.mainTexture = Utils.LoadTextureAsResource("guide/" + it.adviserImage) as Texture2D;
                     textureAdviser.material = material;
 	            }
 	        }
@@ -323,9 +321,7 @@ public class ExitViewScript : SceneViewer
 	        // parsed.
 	        if (tempExitConfig == null)
 	        {
-	            string path = "ExitConfig";
-	            string str = SceneManager.Instance.versionController.loadText(path);
-	            tempExitConfig = JsonMapper.ToObject<ExitAdviserTipConfig>(str);
+	            tempExitConfig = JsonMapper.ToObject<ExitAdviserTipConfig>(SceneManager.Instance.versionController.loadText("ExitConfig"));
 	        }
 	        string[] vipLevs = tempExitConfig.exitAwardVipLv.Trim().Split(',');
 	        string[] nums = tempExitConfig.exitAwardNum.Trim().Split(',');
@@ -349,7 +345,7 @@ public class ExitViewScript : SceneViewer
             if (response.__isset.resourceList)
 	        {
                 // Filling stops at whichever is shorter, the resource list or the award slots.
-                for (int i = 0, j = 0, size = response.ResourceList.Count, len = Awards.Length; i < size && j < len; i++, j++)
+                for (int i = 0, size = response.ResourceList.Count, len = Awards.Length; i < size && i < len; i++)
                 {
                     Utils.SetActive(Awards[i].gameObject, true);
                     Awards[i].Response = response.ResourceList[i];

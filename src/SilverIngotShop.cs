@@ -71,8 +71,7 @@ public class SilverIngotShop : MonoBehaviour, PlayerPropertyUpdater
         {
             return;
         }
-        string[] lines = tip.Split('\n');
-        infoLen = lines.Length;
+        infoLen = tip.Split('\n').Length;
         mLblInfo.text = tip;
 
         // The first scroll step runs after 4 seconds and then repeats every 4 seconds.
@@ -168,9 +167,8 @@ public class SilverIngotShop : MonoBehaviour, PlayerPropertyUpdater
     {
         set
         {
-            bool flag = value;
-            Utils.SetActive(this.gameObject, flag);
-            if (flag)
+            Utils.SetActive(this.gameObject, value);
+            if (value)
             {
                 RequestFactory.SendSyceeStoreRequest(0, 0);
             }
